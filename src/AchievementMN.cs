@@ -122,7 +122,7 @@ public class AchievementMN : MonoBehaviour
     {
         if (_enableAchievement)
         {
-            if (GameData.Instance._gm._gameState != GameManager.GameState.init)
+            if (GameData.Instance._gm._gameState != GM.GameState.initialization)
             {
                 _chkTimer += GameData.dT;
                 if (_chkTimer > _chkTimerLim)

@@ -6,6 +6,7 @@ using UnityEngine.SceneManagement;
 //게임 내 광고 모두 관리하는 오브젝트
 public class AdsManager : MonoBehaviour
 {
+    public enum RewardType { Revival = 3 }
     public UIMN _uiMN;
     public GM _gm;
     public LocalizationBuilder _localizationBuilder;

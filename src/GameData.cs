@@ -6,6 +6,7 @@ using UnityEngine;
 
 public class GameData
 {
+    public enum UISTATES { LobbyLeftArr = 11, LobbyRightArr = 12, Upgrade = 13, MaxUpgradeButton = 14, HomeLeftArr = 28, HomeRightArr = 29 }
     private static GameData instance = null;
     //데이터 관리
     public StoreMN _storeMN;

@@ -338,12 +338,10 @@ public class Player : MonoBehaviour
 
                                     if (_posY > _bottomHeight)
                                     {
-                                        // The descent moves the sprite, while the position checks
-                                        // read _player.
-                                        _playerSprite.transform.localPosition = new Vector3(-450, _posY, 0);
+                                        _player.transform.localPosition = new Vector3(-450, _posY, 0);
                                     }
                                     else
-                                        _playerSprite.transform.localPosition = new Vector3(-450, _bottomHeight, 0);
+                                        _player.transform.localPosition = new Vector3(-450, _bottomHeight, 0);
 
 
                                 }

@@ -7,6 +7,7 @@ using UnityEngine.Audio;
 /// off.
 /// </summary>
 public class SoundMN : MonoBehaviour {
+    public enum EffectSoundName { damaneC = 1 }
     public List<AudioClip> _lobbyBgmSource = new List<AudioClip>();
     public List<AudioClip> _inGameBgmSource = new List<AudioClip>();
     public List<AudioClip> _storeBgmSource = new List<AudioClip>();

@@ -539,7 +539,7 @@ public class TutorialMN : MonoBehaviour {
         // Index 100 matches no entry, so this call deactivates every popup.
         VisivilityObj(_tutorialPopup, 100, true);
                 
-        GameData.Instance._soundMN.CallEffectSound(GameSoundManager.EffectSoundName.damaneC);
+        GameData.Instance._soundMN.CallEffectSound((int)SoundMN.EffectSoundName.damaneC);
 
         // These counters are decremented before GameEndEvent, so the tutorial round does not count
         // as a played game or toward the daily play count.

@@ -8,6 +8,9 @@ using Firebase.Analytics;
 
 public class UIMN : MonoBehaviour
 {
+	public enum UI_Obj { MonsterButton = 42, MonsterButtonLV = 43 }
+	public enum InGameFullPopUPLabelUI { PlayCount = 23, PlayBiteCount = 24, PlayRecord = 25, addRevivalPirce = 26 }
+	public enum PopupType { RevivalAds = 7, NotCoin = 8 }
 	//UI resource
 	public List<GameObject> _panelObj = new List<GameObject>();
 	public List<GameObject> _uiObj = new List<GameObject>();
@@ -428,7 +431,7 @@ public class UIMN : MonoBehaviour
 		else
 		{
 			_isOpenSocialGroup = false;
-			ToggleBtnClose(_btnGoupObj[0]);
+			StartCoroutine(ToggleBtnClose(_btnGoupObj[0]));
 		}
 	}
 	/*옵션 버튼을 클릭하면 OptionBtnGroup을 Active 시킨다*/
@@ -443,7 +446,7 @@ public class UIMN : MonoBehaviour
 		else
 		{
 			_isOpenOptionGroup = false;
-			ToggleBtnClose(_btnGoupObj[1]);
+			StartCoroutine(ToggleBtnClose(_btnGoupObj[1]));
 		}
 		ToggleGroup(_optionBtnList, _isOpenOptionGroup);
 		_optionBtnList[1].SetActive(false);
@@ -454,11 +457,11 @@ public class UIMN : MonoBehaviour
 		if(_isOpenOptionGroup)
 		{
 			_isOpenOptionGroup = false;
-			ToggleBtnClose(_btnGoupObj[1]);
+			StartCoroutine(ToggleBtnClose(_btnGoupObj[1]));
 			ToggleGroup(_optionBtnList, _isOpenOptionGroup);
 		}
 		_isOpenSocialGroup = false;
-		ToggleBtnClose(_btnGoupObj[0]);
+		StartCoroutine(ToggleBtnClose(_btnGoupObj[0]));
 		for(int i=0;i<_socialBtnList.Count;i++)
 		{
 			_socialBtnList[i].SetActive(false);
