@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
     static void Main()
     {
@@ -36,10 +36,10 @@ static class Program
         }
     }
 
-    static void Touch(int count) => UICamera.touchCount = Input.touchCount = count;
+    public static void Touch(int count) => UICamera.touchCount = Input.touchCount = count;
 
     // One finger down, the swipe (NGUI reports the drag's start with its move once), a few frames held, lifted.
-    static void Drag(float dx)
+    public static void Drag(float dx)
     {
         Touch(1);
         Host.Frame();
