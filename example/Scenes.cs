@@ -99,7 +99,8 @@ public static class Scenes
             t._nearBgObj[1].transform.localPosition = t._middleBgObj[1].transform.localPosition = new Vector3(1280, 0, 0);
             t._dieBg = Tw<TweenColor>(Make<UISprite>("DieBg", t.transform).gameObject);
             t._dieBg.from = Color.red;
-            t._enemyObj = new List<GameObject> { enemy };
+            t._enemyObj = new List<GameObject> { i == 0 ? enemy : Object.Instantiate(enemy, enemy.transform.parent) };
+            if (i > 0) t._enemyObj[0].name = "Enemy" + i; // each map its own enemies (blank art: told apart by name)
             t._coinRate = 0.1f;
             t._bgm = new List<AudioClip> { Clip("LobbyBgm" + i), Clip("PlayBgm" + i) };
             t._lightUse = i == 2;
