@@ -64,6 +64,16 @@ public static class Game
 
     public static void Key() { Input.PressKey(KeyCode.Escape); Host.Frame(); }
 
+    // What the game prints (Debug.Log, and the exceptions the engine stand-in catches) while it runs.
+    public static string Output(Action play)
+    {
+        var old = Console.Out;
+        var text = new StringWriter();
+        Console.SetOut(text);
+        try { play(); } finally { Console.SetOut(old); }
+        return text.ToString();
+    }
+
     public static string Label(string name) => Host.Objects.FirstOrDefault(g => g.name == name)?.GetComponent<UILabel>()?.text;
     public static bool Shown(string name) => GameObject.Find(name) != null;
 }

@@ -89,11 +89,7 @@ public class LobbyTests
         for (int i = 0; i < 3; i++) Arrow("SelectRight");
         Game.Send("MonsterPurchase", "PurchaseMonsterEvent");
         Assert.Equal("Install our partner game to get Zap!", Game.Label("PopupMsg"));
-        var console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { Confirm(); } finally { Console.SetOut(console); }
-        Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.example.partnergame", log.ToString());
+        Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.example.partnergame", Game.Output(Confirm));
         Assert.Equal("Level 1", Game.Label("MonsterLevel"));
         Assert.Equal("50", Game.Label("Coins"));
 

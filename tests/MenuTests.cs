@@ -7,16 +7,6 @@ using Xunit;
 
 public class MenuTests
 {
-    // What the game prints (Debug.Log, and the exceptions the engine stand-in catches) while it runs.
-    static string Output(Action play)
-    {
-        var old = Console.Out;
-        var text = new StringWriter();
-        Console.SetOut(text);
-        try { play(); } finally { Console.SetOut(old); }
-        return text.ToString();
-    }
-
     static bool Active(string name) => Host.Objects.First(g => g.name == name).activeSelf;
 
     static void WaitFor(Func<bool> done) { for (int i = 0; i < 300 && !done(); i++) Game.Run(0.1f); }
@@ -45,7 +35,7 @@ public class MenuTests
     [Fact]
     public void StartLoadsThroughEveryManagerWithoutAnException()
     {
-        var log = Output(() => { Game.Lobby(); RunUntilDeath(); });
+        var log = Game.Output(() => { Game.Lobby(); RunUntilDeath(); });
         Assert.DoesNotContain("Exception", log);
         Assert.Contains("Firebase analytics collection on", log);
         Assert.NotNull(Game.Data._playerData._couponEnable);
@@ -142,7 +132,7 @@ public class MenuTests
         Game.Data._playerData._totalPlayCount = Game.Data._gm._playReviewCount = 11; // as after eleven runs
         RunUntilDeath();
         Assert.Equal("Do you like the game? Please rate it!", Game.Label("PopupMsg"));
-        var log = Output(() =>
+        var log = Game.Output(() =>
         {
             Game.Send("PopUpBtn1", "OnClick");
             foreach (var link in new[] { "FaceBookLink", "TweeterLink", "SoonsoonLink" }) Game.Send("SocialMN", link);

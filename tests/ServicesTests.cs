@@ -190,11 +190,7 @@ public class ServicesTests
         RunWithOneSmash();
         Assert.Equal("1", Game.Label("BestScore"));
         Assert.Equal(1, PlayGamesPlatform.Instance.bestScores["leaderboard_map_0"]);
-        var old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { Game.Send("SocialMN", "ShowLeaderBoard"); } finally { Console.SetOut(old); }
-        Assert.Contains("Leaderboard leaderboard_map_0: best 1", log.ToString());
+        Assert.Contains("Leaderboard leaderboard_map_0: best 1", Game.Output(() => Game.Send("SocialMN", "ShowLeaderBoard")));
     }
 
     [Fact]
