@@ -138,6 +138,7 @@ public static class Scenes
         light._mainColor = light._dayG1Color = light._dayG2Color = Color.white;
         light._toColor = light._nightG1Color = light._nightG2Color = new Color(.3f, .3f, .6f, 1);
         light._timerForChangerLim = 3;
+        light._use = true;
 
         // The monster: the body (collider, moved by the jump), its sprite, the 7 monster graphics.
         var player = Make<Player>("Player");

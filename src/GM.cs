@@ -373,7 +373,7 @@ public class GM : MonoBehaviour
         {
             GameData.Instance._uiMN._inGameLabelUI[2].text = GameData.Instance._playerData._themeBestScore[GameData.Instance._stageMN._nowSelectThemeNum].ToString();
             GameData.Instance._playerData._themeBestScore[GameData.Instance._stageMN._nowSelectThemeNum] = _biteNum;
-            GameData.Instance._socialMN.UpdateLeaderBoard(GameData.Instance._playerData._bestByteCount);
+            GameData.Instance._socialMN.UpdateLeaderBoard(_biteNum);
         }
         Debug.Log(PlayerPrefs.HasKey("GameReview"));
         if (!PlayerPrefs.HasKey("GameReview"))

@@ -765,6 +765,7 @@ public class Player : MonoBehaviour
                 GameData.Instance._gm.GameEndEvent();
                 _tmpMaxMon = 1;
                 _tmpRebirth = 0;
+                _revivalCount = 0;
             } else {
                 Debug.Log("SetDie 2");
                 AdsRevival();

@@ -427,6 +427,10 @@ public class UIMN : MonoBehaviour
 		{
 			_isOpenSocialGroup = true;
 			_btnGoupObj[0].SetActive(_isOpenSocialGroup);
+			for(int i=0;i<_socialBtnList.Count;i++)
+			{
+				_socialBtnList[i].SetActive(true);
+			}
 		}
 		else
 		{

@@ -88,6 +88,15 @@ public class MenuTests
         Assert.False(Game.Shown("DeathTypeMN"));
     }
 
+    [Fact]
+    public void SocialGroupOpensWithItsButtonsAfterARun()
+    {
+        Game.Lobby();
+        RunUntilDeath();
+        Game.Send("UIMN", "SocialBtnClick");
+        Assert.True(Game.Shown("SocialBtn0") && Game.Shown("SocialBtn1") && Game.Shown("SocialBtn2"));
+    }
+
     static GameObject Coming(float right, float left, bool big) => Game.Data._enemyMN._existEnemyObj
         .FirstOrDefault(e => e.transform.localPosition.x <= right && e.transform.localPosition.x > left && e.transform.localScale.x > 1 == big);
 

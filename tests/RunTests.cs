@@ -113,6 +113,39 @@ public class RunTests
         Assert.Equal(coins, Game.Data._playerData._coinCount);
     }
 
+    [Fact]
+    public void EveryRunsFirstContinueOfferIsTheFirst()
+    {
+        Game.Lobby();
+        for (int run = 0; run < 2; run++)
+        {
+            StartRun();
+            Game.Data._gm._biteNum = 10;        // as after ten smashes
+            RunInto();
+            Assert.Equal("(1/5)", Game.Label("RevivalCount"));
+            Assert.Equal("10", Game.Label("RevivalPrice"));
+            Game.Send("UIMN", "PopUPClose");     // decline: the run ends
+            Game.Run(1);
+        }
+    }
+
+    [Fact]
+    public void SmashedItemPaysTheMonstersCoinsAndGoes()
+    {
+        Game.Lobby();
+        StartRun();
+        Enemies._coinRate = 1;                  // every spawn an item
+        Smash();                                // the first smash also pays an achievement
+        int coins = Game.Data._playerData._coinCount;
+        Smash();
+        Assert.Equal("2", Game.Label("Score"));
+        Assert.Equal((coins + P._coinGet).ToString(), Game.Label("Coins"));
+        Assert.Equal(1, P._coinGet);            // Blob's coinGet
+        bool behind(GameObject g) => g.transform.localPosition.x < -230;   // smashed, not yet reached
+        Assert.DoesNotContain(Game.Data._gm._itemObj.Concat(Enemies._existItemObj), behind);
+        Assert.DoesNotContain(Host.Objects, g => g.tag == "EnemyItem" && behind(g));
+    }
+
     static readonly string[] DeathIcons = { "DeathBack", "DeathFront", "DeathRunInto", "DeathBigger" };
 
     // Player.OnTriggerEnter2D on an enemy dx from the monster (x -450). Armed (falling after a

@@ -54,9 +54,16 @@ public class ServicesTests
         Assert.Equal(9, Data._dailyStoreAdsCount);
         Game.Key();
         Data._dailyStoreAdsCount = 0;
+        Game.Data.SaveData();
+        Game.Restart();                         // the same day: still none
         Game.Send("AdsManager", "CallCoinRewardAds");
         Assert.True(Game.Shown("PopupMessage"));
         Assert.False(Game.Shown("PopupYesNo"));
+        Game.Key();
+        EditSave(d => d._lastPlayTime -= TimeSpan.TicksPerDay);
+        Game.Restart();                         // a day later: ten again
+        Game.Send("AdsManager", "CallCoinRewardAds");
+        Assert.True(Game.Shown("PopupYesNo"));
     }
 
     // AdsManager.Callback by reward type (0 coin gift, 1 revival, 2 mega, 4 store, 5 pocket), watched or not.
@@ -184,13 +191,18 @@ public class ServicesTests
     }
 
     [Fact]
-    public void BestScoreGoesToTheLeaderboardThatTheButtonShows()
+    public void MapsBestGoesToTheLeaderboardThatTheButtonShows()
     {
         Game.Lobby();
+        Data._bestByteCount = 6;                // a best of 6 on map 0, and map 1 bought and selected
+        Data._mapSaveData = new List<bool> { true, true, false };
+        Data._nowMapNum = 1;
+        Game.Data.SaveData();
+        Game.Restart();
         RunWithOneSmash();
-        Assert.Equal("1", Game.Label("BestScore"));
-        Assert.Equal(1, PlayGamesPlatform.Instance.bestScores["leaderboard_map_0"]);
-        Assert.Contains("Leaderboard leaderboard_map_0: best 1", Game.Output(() => Game.Send("SocialMN", "ShowLeaderBoard")));
+        Assert.Equal("6", Game.Label("BestScore"));
+        Assert.Equal(1, PlayGamesPlatform.Instance.bestScores["leaderboard_map_1"]);
+        Assert.Contains("Leaderboard leaderboard_map_1: best 1", Game.Output(() => Game.Send("SocialMN", "ShowLeaderBoard")));
     }
 
     [Fact]
@@ -271,21 +283,19 @@ public class ServicesTests
     }
 
     [Fact]
-    public void LightTurnsToNightOverItsTimeAndBackWhenReversed()
+    public void LightTurnsToNightAfterTheStartAndBackWhenReversed()
     {
         Game.Lobby();
         var light = GameObject.Find("LightManager").GetComponent<LightManager>(); // 3 s, intensity 0.5 .. 1
-        light._use = true;
-        Game.Run(1.5f);
-        Assert.InRange(light._light.intensity, 0.74f, 0.76f);
-        Assert.InRange(light._bg.gradientTop.r, 0.64f, 0.66f); // white .. 0.3
-        Game.Run(2);
         Assert.False(light._use);
         Assert.Equal(1, light._light.intensity);
         Assert.Equal(new Color(.3f, .3f, .6f, 1), light._light.color);
         light._reverse = true;
         light._use = true;
-        Game.Run(3.5f);
+        Game.Run(1.5f);
+        Assert.InRange(light._light.intensity, 0.74f, 0.76f);
+        Assert.InRange(light._bg.gradientTop.r, 0.64f, 0.66f); // 0.3 .. white
+        Game.Run(2);
         Assert.Equal(0.5f, light._light.intensity);
         Assert.Equal(Color.white, light._bg.gradientBottom);
     }
