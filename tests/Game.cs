@@ -62,6 +62,29 @@ public static class Game
         Host.Frame();
     }
 
+    public static void WaitFor(Func<bool> done) { for (int i = 0; i < 300 && !done(); i++) Run(0.1f); }
+
+    static GameObject Coming(float right, float left, bool big) => Data._enemyMN._existEnemyObj
+        .FirstOrDefault(e => e.transform.localPosition.x <= right && e.transform.localPosition.x > left && e.transform.localScale.x > 1 == big);
+
+    // Touches when the next small (big) enemy is where the scene's comment says a smash (a dodge) begins.
+    public static void TouchFor(bool big)
+    {
+        for (int i = 0; i < 2000 && Coming(big ? -300 : -170, big ? -320 : -200, big) == null; i++) Host.Frame();
+        Touch(big ? 0.8f : 0.5f);
+        Run(1);
+    }
+
+    // A run from the lobby in which the monster (after smashing the first small enemy) stands still
+    // until an enemy runs into it and the lobby shows.
+    public static void RunUntilDeath(bool smashFirst = false)
+    {
+        Send("GM", "GameStartStateChange"); Run(1);
+        if (smashFirst) TouchFor(false);
+        WaitFor(() => Data._gm._gameState == GM.GameState.lobby);
+        Run(1);
+    }
+
     public static void Key() { Input.PressKey(KeyCode.Escape); Host.Frame(); }
 
     // What the game prints (Debug.Log, and the exceptions the engine stand-in catches) while it runs.

@@ -9,16 +9,6 @@ public class MenuTests
 {
     static bool Active(string name) => Host.Objects.First(g => g.name == name).activeSelf;
 
-    static void WaitFor(Func<bool> done) { for (int i = 0; i < 300 && !done(); i++) Game.Run(0.1f); }
-
-    // A run from the lobby in which the monster stands still until an enemy runs into it.
-    static void RunUntilDeath()
-    {
-        Game.Send("GM", "GameStartStateChange"); Game.Run(1);
-        WaitFor(() => Game.Data._gm._gameState == GM.GameState.lobby);
-        Game.Run(1);
-    }
-
     [Fact]
     public void EmptySaveFileShowsTheLoadErrorPopup()
     {
@@ -35,7 +25,7 @@ public class MenuTests
     [Fact]
     public void StartLoadsThroughEveryManagerWithoutAnException()
     {
-        var log = Game.Output(() => { Game.Lobby(); RunUntilDeath(); });
+        var log = Game.Output(() => { Game.Lobby(); Game.RunUntilDeath(); });
         Assert.DoesNotContain("Exception", log);
         Assert.Contains("Firebase analytics collection on", log);
         Assert.NotNull(Game.Data._playerData._couponEnable);
@@ -81,7 +71,7 @@ public class MenuTests
     {
         Game.Lobby();
         Assert.False(Game.Shown("DeathTypeMN"));
-        RunUntilDeath(); // run into by an enemy
+        Game.RunUntilDeath(); // run into by an enemy
         Assert.True(Game.Shown("DeathRunInto"));
         Assert.False(Active("DeathBack") || Active("DeathFront") || Active("DeathBigger"));
         Game.Send("GM", "GameStartStateChange"); Game.Run(1);
@@ -92,20 +82,9 @@ public class MenuTests
     public void SocialGroupOpensWithItsButtonsAfterARun()
     {
         Game.Lobby();
-        RunUntilDeath();
+        Game.RunUntilDeath();
         Game.Send("UIMN", "SocialBtnClick");
         Assert.True(Game.Shown("SocialBtn0") && Game.Shown("SocialBtn1") && Game.Shown("SocialBtn2"));
-    }
-
-    static GameObject Coming(float right, float left, bool big) => Game.Data._enemyMN._existEnemyObj
-        .FirstOrDefault(e => e.transform.localPosition.x <= right && e.transform.localPosition.x > left && e.transform.localScale.x > 1 == big);
-
-    // Touches when the next small (big) enemy is where the scene's comment says a smash (a dodge) begins.
-    static void TouchFor(bool big)
-    {
-        for (int i = 0; i < 2000 && Coming(big ? -300 : -170, big ? -320 : -200, big) == null; i++) Host.Frame();
-        Game.Touch(big ? 0.8f : 0.5f);
-        Game.Run(1);
     }
 
     [Fact]
@@ -119,12 +98,12 @@ public class MenuTests
         Game.Touch(0.5f); Game.Run(1);
         Game.Touch(0.5f); Game.Run(1);
         Assert.Equal("Let go above an enemy to smash it. Smash two.", Game.Label("TutorialExplain"));
-        TouchFor(false); TouchFor(false);
+        Game.TouchFor(false); Game.TouchFor(false);
         Assert.Equal("Big enemies are too strong. Dodge two of them.", Game.Label("TutorialExplain"));
-        TouchFor(true); TouchFor(true);
+        Game.TouchFor(true); Game.TouchFor(true);
         Assert.Equal("Smash enemies to grow into a Mega Monster!", Game.Label("TutorialExplain"));
-        TouchFor(false); TouchFor(false);
-        WaitFor(() => Game.Shown("TutorialDialog"));
+        Game.TouchFor(false); Game.TouchFor(false);
+        Game.WaitFor(() => Game.Shown("TutorialDialog"));
         Assert.Equal("Well done! Now go smash them all.", Game.Label("TutorialDialogText"));
         Game.Send("TutorialNextBtn", "OnClick");
         Game.Run(1);
@@ -139,7 +118,7 @@ public class MenuTests
     {
         Game.Lobby();
         Game.Data._playerData._totalPlayCount = Game.Data._gm._playReviewCount = 11; // as after eleven runs
-        RunUntilDeath();
+        Game.RunUntilDeath();
         Assert.Equal("Do you like the game? Please rate it!", Game.Label("PopupMsg"));
         var log = Game.Output(() =>
         {
@@ -160,7 +139,7 @@ public class MenuTests
         Game.Lobby();
         Game.Send("GM", "GameStartStateChange"); Game.Run(1);
         Game.Data._gm._biteNum = 11; // as after eleven smashes
-        WaitFor(() => Game.Shown("PopupRevival"));
+        Game.WaitFor(() => Game.Shown("PopupRevival"));
         Game.Key(); // no continue: the run ends with a new best
         Game.Run(2);
         Assert.Equal("11", Game.Label("BestScore"));

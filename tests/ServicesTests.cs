@@ -31,16 +31,6 @@ public class ServicesTests
     static GameData.PlayerData Data => Game.Data._playerData;
     static float Y(string name) => GameObject.Find(name).transform.localPosition.y;
 
-    // A run in which the monster smashes the first small enemy, then stands until one runs into it.
-    static void RunWithOneSmash()
-    {
-        Game.Send("GM", "GameStartStateChange"); Game.Run(1);
-        for (int i = 0; i < 2000 && !Game.Data._enemyMN._existEnemyObj.Any(e => e.transform.localPosition.x <= -170 && e.transform.localPosition.x > -200); i++) Host.Frame();
-        Game.Touch(0.5f);
-        for (int i = 0; i < 300 && Game.Data._gm._gameState != GM.GameState.lobby; i++) Game.Run(0.1f);
-        Game.Run(1);
-    }
-
     [Fact]
     public void StoreCoinsAdPaysOncePerDailyAllowance()
     {
@@ -183,7 +173,7 @@ public class ServicesTests
     public void FirstRunMeetsAnAchievementThatIsReportedAndShown()
     {
         Game.Lobby();
-        RunWithOneSmash();
+        Game.RunUntilDeath(smashFirst: true);
         Assert.Equal("Rookie Player", Game.Label("AchievementMsg"));
         Assert.Equal(100, PlayGamesPlatform.Instance.achievements["achievement_0"]);
         Assert.Equal("10", Game.Label("Coins"));
@@ -199,7 +189,7 @@ public class ServicesTests
         Data._nowMapNum = 1;
         Game.Data.SaveData();
         Game.Restart();
-        RunWithOneSmash();
+        Game.RunUntilDeath(smashFirst: true);
         Assert.Equal("6", Game.Label("BestScore"));
         Assert.Equal(1, PlayGamesPlatform.Instance.bestScores["leaderboard_map_1"]);
         Assert.Contains("Leaderboard leaderboard_map_1: best 1", Game.Output(() => Game.Send("SocialMN", "ShowLeaderBoard")));
