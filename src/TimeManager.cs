@@ -233,13 +233,13 @@ public class TimeManager : MonoBehaviour
 
     public void InitGiftAdsTimer()
     {
-        long currentTime = DateTime.UtcNow.Ticks;
-        long deltaTime = currentTime - GameData.Instance._playerData._lastPlayTime;
         // 마지막 플레이가 다른 날이면 스토어 광고 횟수를 다시 채운다.
         if (ChkToday())
         {
             GameData.Instance._playerData._dailyStoreAdsCount = 10;
         }
+        long currentTime = DateTime.UtcNow.Ticks;
+        long deltaTime = currentTime - GameData.Instance._playerData._lastPlayTime;
 
         TimeSpan detaTimeSpan = new TimeSpan(deltaTime);
         Debug.Log("변경된 시간 " + (int)detaTimeSpan.TotalSeconds);
