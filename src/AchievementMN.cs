@@ -108,7 +108,7 @@ public class AchievementMN : MonoBehaviour
         bool res = true;
         for (int i = 0; i < GameData.Instance._playerData._achievementData.Count; i++)
         {
-            if (GameData.Instance._playerData._achievementData[i] == 0)
+            if (GameData.Instance._playerData._achievementData[i] < 2)
             {
                 res = false;
                 break;
@@ -155,7 +155,7 @@ public class AchievementMN : MonoBehaviour
     {
         if (GameData.Instance._playerData._achievementData[0] == 0)
         {
-            if (_achievementGoal[0] == GameData.Instance._gm._totalPlayCount)
+            if (_achievementGoal[0] <= GameData.Instance._gm._totalPlayCount)
             {
                 _achievementResult[0] = 1;
                 GameData.Instance._playerData._achievementData[0] = 1;
@@ -165,7 +165,7 @@ public class AchievementMN : MonoBehaviour
 
         if (GameData.Instance._playerData._achievementData[1] == 0)
         {
-            if (_achievementGoal[1] == GameData.Instance._gm._totalPlayCount)
+            if (_achievementGoal[1] <= GameData.Instance._gm._totalPlayCount)
             {
                 _achievementResult[1] = 1;
                 GameData.Instance._playerData._achievementData[1] = 1;
@@ -174,7 +174,7 @@ public class AchievementMN : MonoBehaviour
 
         if (GameData.Instance._playerData._achievementData[2] == 0)
         {
-            if (_achievementGoal[2] == GameData.Instance._gm._totalPlayCount)
+            if (_achievementGoal[2] <= GameData.Instance._gm._totalPlayCount)
             {
                 _achievementResult[2] = 1;
                 GameData.Instance._playerData._achievementData[2] = 1;
@@ -183,7 +183,7 @@ public class AchievementMN : MonoBehaviour
 
         if (GameData.Instance._playerData._achievementData[3] == 0)
         {
-            if (_achievementGoal[3] == GameData.Instance._gm._totalPlayCount)
+            if (_achievementGoal[3] <= GameData.Instance._gm._totalPlayCount)
             {
                 _achievementResult[3] = 1;
                 GameData.Instance._playerData._achievementData[3] = 1;
@@ -192,7 +192,7 @@ public class AchievementMN : MonoBehaviour
 
         if (GameData.Instance._playerData._achievementData[4] == 0)
         {
-            if (_achievementGoal[4] == GameData.Instance._gm._totalPlayCount)
+            if (_achievementGoal[4] <= GameData.Instance._gm._totalPlayCount)
             {
                 _achievementResult[4] = 1;
                 GameData.Instance._playerData._achievementData[4] = 1;

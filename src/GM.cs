@@ -371,7 +371,7 @@ public class GM : MonoBehaviour
         Debug.Log(GameData.Instance._playerData._themeBestScore[GameData.Instance._stageMN._nowSelectThemeNum]);
         if (_biteNum > GameData.Instance._playerData._themeBestScore[GameData.Instance._stageMN._nowSelectThemeNum])
         {
-            GameData.Instance._uiMN._inGameLabelUI[2].text = GameData.Instance._playerData._themeBestScore[GameData.Instance._stageMN._nowSelectThemeNum].ToString();
+            GameData.Instance._uiMN._inGameLabelUI[2].text = _biteNum.ToString();
             GameData.Instance._playerData._themeBestScore[GameData.Instance._stageMN._nowSelectThemeNum] = _biteNum;
             GameData.Instance._socialMN.UpdateLeaderBoard(_biteNum);
         }
@@ -519,6 +519,7 @@ public class GM : MonoBehaviour
         int height = Screen.height;
         float rate = (float)height / width;        
 
+        if (tex != null) Destroy(tex);
          tex = new Texture2D(width, height, TextureFormat.RGB24, false);
 
         tex.ReadPixels(new Rect(0, 0, width, height), 0, 0); // 해당 좌표의 픽셀을 읽어들임

@@ -344,7 +344,7 @@ public class GameData
                 file = File.Open(_fileName, FileMode.Open);
                 if (file.Length > 0)
                 {
-                    data = (PlayerData)bf.Deserialize(file);
+                    try { data = (PlayerData)bf.Deserialize(file); } catch (System.Exception e) { Debug.Log(e); }
                     if (data != null)
                     {
                         _dataChk = true;

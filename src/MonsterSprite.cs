@@ -42,8 +42,7 @@ public class MonsterSprite : MonoBehaviour
 			// to 1 takes 10 frames.
 			float sensitive = _nowValue < 0.5f ? -1 : 1;
 			for (int i=0; i<_spriteList.Count; i++) {
-				// Unlike the instant branch, this one has no null check, so a missing renderer
-				// throws here.
+				if (_spriteList[i] == null) continue;
 				Color _col = _spriteList[i].color;
 				float _value = _col.a + (sensitive*0.1f);
 				if(_nowValue<0.5f)

@@ -234,7 +234,7 @@ public class MonsterUI : MonoBehaviour
         }
 
         // Runs every frame in both states, even when touch is locked, so the arrow buttons always
-        // match the current index. In the lobby it still tests against the map list's count.
+        // match the current index.
         switch (GameData.Instance._gm._gameState)
         {
             case GM.GameState.lobby:
@@ -248,9 +248,9 @@ public class MonsterUI : MonoBehaviour
 
     public void SelectLeft()
     {
-        // Set before the bounds check, so a blocked left step still changes the direction later
-        // used by Open and Close.
-        _saveTmpValue = -1;
+        // Set before the bounds check (but not during a slide), so a blocked left step still
+        // changes the direction later used by Open and Close.
+        if (!_springOn) _saveTmpValue = -1;
         
         switch (GameData.Instance._gm._gameState)
         {
@@ -556,7 +556,7 @@ public class MonsterUI : MonoBehaviour
             GameData.Instance._uiMN._uiObj[(int)GameData.UISTATES.HomeLeftArr].SetActive(false);
             GameData.Instance._uiMN._uiObj[(int)GameData.UISTATES.HomeRightArr].SetActive(true);
         }
-        else if(order == _mapList.Count - 1)
+        else if(order == _listLimit - 1)
         {
             GameData.Instance._uiMN._uiObj[(int)GameData.UISTATES.HomeLeftArr].SetActive(true);
             GameData.Instance._uiMN._uiObj[(int)GameData.UISTATES.HomeRightArr].SetActive(false);

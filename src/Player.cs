@@ -622,8 +622,8 @@ public class Player : MonoBehaviour
                         else
                         {
                             // Death happens only once the revive count equals the monster's own
-                            // revivals plus the temporary rebirths. Until then, each miss spends
-                            // one revive.
+                            // revivals plus the temporary rebirths. Until then, each miss outside
+                            // the dodge spends one revive.
                             if (_revivalSave == (_revival + _tmpRebirth))
                             {
                                 if (_dodge == false)
@@ -655,7 +655,7 @@ public class Player : MonoBehaviour
                                     }
                                 }
                             }
-                            else
+                            else if (_dodge == false)
                             {
                                 DieBgOn();
                                 Debug.Log("부활");
@@ -679,7 +679,7 @@ public class Player : MonoBehaviour
                                 DieBgOn();
                             }
                         }
-                        else
+                        else if (_dodge == false)
                         {
                             DieBgOn();
                             Debug.Log("부활");
@@ -709,7 +709,7 @@ public class Player : MonoBehaviour
                             Debug.Log("Revival Chk2 ");
                         }
                     }
-                    else
+                    else if (_dodge == false)
                     {
                         Debug.Log("부활");
                         RevivalCalculation();
@@ -1052,7 +1052,7 @@ public class Player : MonoBehaviour
 
         if (GameData.Instance._tutorialMN._isTutorial == false)
         {
-            if (_growth >= 60)
+            if (GameData.Instance._monsterData._growth >= 60)
             {
                 switch (lv)
                 {
@@ -1067,8 +1067,7 @@ public class Player : MonoBehaviour
                             break;
                         }
                     // In tutorial mode _growth keeps its data value. Outside it, a data value of
-                    // 60 or more takes the 60/40/20 ladder and anything lower takes 30/20/10. Once
-                    // overwritten it stays on the lower ladder in later calls.
+                    // 60 or more takes the 60/40/20 ladder and anything lower takes 30/20/10.
                     case (3):
                         {
                             _growth = 20;

@@ -140,7 +140,7 @@ public class StageMN : MonoBehaviour
                 {
                     _themeList[i].gameObject.SetActive(true);
                 }
-                else
+                else if (_themeList[i] != _nowSelectedTheme)
                 {
 
                     _themeList[i].gameObject.SetActive(false);

@@ -155,6 +155,7 @@ public class TutorialMN : MonoBehaviour {
         _isChkMegaMon = false;
         _isCanLevelUp = true;
         _tempScore = 0;
+        _tempFillAmount = 0;
         _isUITutorial = false;
 
         // Set last so Update starts stepping only after every counter and flag above has been

@@ -1358,6 +1358,10 @@ public class UIMN : MonoBehaviour
 		{
 			GameData.Instance._playerData._playRecord = false;
 		}
+		else
+		{
+			GameData.Instance._playerData._playRecord = true;
+		}
 		_isEveryPlayChk = true;
 		RecordOnOffIcon();
 		GameData.Instance.SaveData();

@@ -41,6 +41,7 @@ public class LobbyTests
         Drag(-50);
         Monster("Bonk", "Hard head. Gets back up once.", "Level 0");
         Assert.True(Game.Shown("SkillIcon1") && !Game.Shown("SkillIcon0"));
+        Assert.True(Game.Shown("HomeLeftArr") && Game.Shown("HomeRightArr"));
         Drag(50);
         Assert.Equal("Chomp", Game.Label("MonsterName"));
         Assert.Equal(2, Save._nowMonster);
@@ -51,7 +52,7 @@ public class LobbyTests
         Arrow("SelectRight");
         Monster("Crown", "The king of monsters. Gets back up once.", "Level 0");
         Assert.Equal("0.99 $", Game.Label("MonsterPrice"));
-        Assert.True(Game.Shown("CashBuyBtn") && !Game.Shown("LobbyRightArr"));
+        Assert.True(Game.Shown("CashBuyBtn") && !Game.Shown("LobbyRightArr") && !Game.Shown("HomeRightArr"));
         Arrow("SelectRight");
         Drag(-50);
         Assert.Equal("Crown", Game.Label("MonsterName"));
@@ -190,7 +191,8 @@ public class LobbyTests
         Toggle("UIMN", "PerformanceOnOffBtnClick", "SkillExplain", "Effects off for speed. Tap to turn them on.");
         Assert.Equal(0, PlayerPrefs.GetInt("performanceChk", -1));
         Toggle("UIMN", "BestScoreBtn", "Toast", "Best score popup off. Tap to turn it on.");
-        Save._playRecord = true;
+        Toggle("UIMN", "RecordOnOff", "Toast", "Recording on. Tap to turn it off.");
+        Assert.True(Save._playRecord);
         Toggle("UIMN", "RecordOnOff", "Toast", "Recording off. Tap to turn it on.");
         Game.Send("UIMN", "OptionBtnClick");
         Game.Run(0.6f);

@@ -9,12 +9,15 @@ public class MenuTests
 {
     static bool Active(string name) => Host.Objects.First(g => g.name == name).activeSelf;
 
-    [Fact]
-    public void EmptySaveFileShowsTheLoadErrorPopup()
+    // An empty save file, or one that is not a save.
+    [Theory]
+    [InlineData("")]
+    [InlineData("not a save file")]
+    public void UnreadableSaveFileShowsTheLoadErrorPopup(string content)
     {
         var folder = Path.Combine(Path.GetTempPath(), "monster-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
-        File.WriteAllBytes(Path.Combine(folder, "SaveFile0.dat"), new byte[0]);
+        File.WriteAllText(Path.Combine(folder, "SaveFile0.dat"), content);
         Game.Start(folder);
         Assert.Equal(GM.GameState.failed, Game.Data._gm._gameState);
         Assert.True(Game.Shown("PopupMessage"));

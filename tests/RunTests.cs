@@ -146,9 +146,20 @@ public class RunTests
         Assert.DoesNotContain(Host.Objects, g => g.tag == "EnemyItem" && behind(g));
     }
 
+    // Player.OnTriggerEnter2D on an enemy dx from the monster (x -450).
+    static void Hit(bool armed, float dx, float scale)
+    {
+        var enemy = Object.Instantiate(Enemies._enemyObj[0]);   // not active: only this touch counts
+        enemy.tag = "Enemy";
+        enemy.transform.localPosition = new Vector3(-450 + dx, 0, 0);
+        enemy.transform.localScale = Vector3.one * scale;
+        if (armed) P._playerAttackState = Player.PlayerAttackState.canAttack;
+        P.SendMessage("OnTriggerEnter2D", enemy.GetComponent<CircleCollider2D>());
+    }
+
     static readonly string[] DeathIcons = { "DeathBack", "DeathFront", "DeathRunInto", "DeathBigger" };
 
-    // Player.OnTriggerEnter2D on an enemy dx from the monster (x -450). Armed (falling after a
+    // Armed (falling after a
     // release), a bite needs dx in -80 .. 48 (range 80 x scale 0.8 either side, shifted by 4% of speed
     // 400): distance < 5 PERFECT, < 20 GREAT, else GOOD; outside it the monster dies (0 with the enemy
     // ahead, 1 behind). An enemy over 1.1 x the monster's scale kills it (3); unarmed, any touch (2).
@@ -165,12 +176,7 @@ public class RunTests
     {
         Game.Lobby();
         StartRun();
-        var enemy = Object.Instantiate(Enemies._enemyObj[0]);   // not active: only this touch counts
-        enemy.tag = "Enemy";
-        enemy.transform.localPosition = new Vector3(-450 + dx, 0, 0);
-        enemy.transform.localScale = Vector3.one * scale;
-        if (armed) P._playerAttackState = Player.PlayerAttackState.canAttack;
-        P.SendMessage("OnTriggerEnter2D", enemy.GetComponent<CircleCollider2D>());
+        Hit(armed, dx, scale);
         Game.Run(1);
         Assert.Equal(accuracy == null ? "0" : "1", Game.Label("Score"));
         if (accuracy != null) Assert.Equal(accuracy, Game.Label("SmashAccuracy"));
@@ -178,8 +184,9 @@ public class RunTests
         for (int i = 0; i < 4; i++) Assert.Equal(i == deathType, Game.Shown(DeathIcons[i]));
     }
 
-    // SizeCheck: growth data 60 or more grows at 60/40/20 bites by level, else at 30/20/10; the
-    // rebirth buff (_tmpMaxMon) multiplies the bites. The mega monster shrinks after _timerForSizeLim.
+    // SizeCheck, called at each smash: growth data 60 or more grows at 60/40/20 bites by level, else
+    // at 30/20/10; the rebirth buff (_tmpMaxMon) multiplies the bites. The mega monster shrinks after
+    // _timerForSizeLim.
     [Theory]
     [InlineData(30, 1, 1, 30)]
     [InlineData(30, 2, 1, 20)]
@@ -193,8 +200,10 @@ public class RunTests
         Game.Lobby();
         StartRun();
         Enemies.enabled = false;
-        P._growth = growth;
+        Game.Data._monsterData._growth = growth;
         P._tmpMaxMon = multiplier;
+        P._myBite = bites - 2;
+        P.SizeCheck(level);
         P._myBite = bites - 1;
         P.SizeCheck(level);
         Assert.False(Game.Shown("MegaMonEffect"));
@@ -262,6 +271,30 @@ public class RunTests
         Assert.Equal(0, BigShare());                        // step 0: _enemySize 0
         Game.Data._stageMN._timerForEnemy = 91;             // step 5: _enemySize 7
         Assert.InRange(BigShare(), 0.4f, 0.9f);             // about 7 in 10
+    }
+
+    // During the dodge (Fuzz, index 4: a smash starts it for downDelay 0.5 s) a touch neither kills
+    // nor spends the rebirth buff's revive; after it, the buff still saves the monster once.
+    [Fact]
+    public void DodgeIgnoresTouchesAndKeepsTheRevive()
+    {
+        Game.Lobby();
+        Game.Data._playerData._nowMonster = 4;
+        StartRun();
+        Enemies.enabled = false;
+        P._tmpRebirth = 1;                      // as the rebirth reward ad gives
+        Hit(true, 0, 0.8f);
+        Assert.True(P._dodge);
+        Game.Run(0.15f);
+        Hit(false, 0, 0.8f);
+        Game.Run(0.1f);
+        Assert.Equal(0, P._revivalSave);
+        Game.Run(0.5f);
+        Assert.False(P._dodge);
+        Hit(false, 0, 0.8f);
+        Game.Run(0.1f);
+        Assert.Equal(1, P._revivalSave);
+        Assert.Equal(GM.GameState.inGame, Game.Data._gm._gameState);
     }
 
     // A monster with one revival (Bonk, index 3) survives the first death of a run.

@@ -180,6 +180,23 @@ public class ServicesTests
         Assert.Single(PlayGamesPlatform.Instance.achievements);
     }
 
+    // Play-count goals (1, 5, 10, ...) met by a count already past them at the start, and the last
+    // achievement left, are paid and reported.
+    [Theory]
+    [InlineData("000000000", 7, "01")]
+    [InlineData("033333333", 1, "0")]
+    public void AchievementsMetAtTheStartArePaid(string saved, int plays, string paid)
+    {
+        Game.Lobby();
+        Data._achievementData = saved.Select(c => c - '0').ToList();
+        Data._totalPlayCount = plays;
+        Game.Data.SaveData();
+        Game.Restart();
+        Game.Run(4);
+        Assert.Equal(paid.Select(c => "achievement_" + c), PlayGamesPlatform.Instance.achievements.Keys.OrderBy(k => k));
+        Assert.Equal(paid.Sum(c => Game.Data._achievementMN._rewardCoin[c - '0']), Data._coinCount);
+    }
+
     [Fact]
     public void MapsBestGoesToTheLeaderboardThatTheButtonShows()
     {
