@@ -159,10 +159,10 @@ public class RunTests
 
     static readonly string[] DeathIcons = { "DeathBack", "DeathFront", "DeathRunInto", "DeathBigger" };
 
-    // Armed (falling after a
-    // release), a bite needs dx in -80 .. 48 (range 80 x scale 0.8 either side, shifted by 4% of speed
-    // 400): distance < 5 PERFECT, < 20 GREAT, else GOOD; outside it the monster dies (0 with the enemy
-    // ahead, 1 behind). An enemy over 1.1 x the monster's scale kills it (3); unarmed, any touch (2).
+    // Armed (falling after a release), a bite needs dx in -80 .. 48 (range 80 x scale 0.8 either side,
+    // shifted by 4% of speed 400): distance < 5 PERFECT, < 20 GREAT, else GOOD; outside it the monster
+    // dies (0 with the enemy ahead, 1 behind). An enemy over 1.1 x the monster's scale kills it (3);
+    // unarmed, any touch (2).
     [Theory]
     [InlineData(true, 0f, 0.8f, "PERFECT", -1)]
     [InlineData(true, 10f, 0.8f, "GREAT", -1)]
