@@ -1,4 +1,4 @@
-// The lobby (issue 7) and the map part of issue 3: browsing, unlocks and level-ups, store and maps, options.
+// The lobby and its maps: browsing, unlocks and level-ups, store and maps, options.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The run (issue 6) and its enemies (issue 3): a run from the lobby, the continue after death, and
+// The run and its enemies: a run from the lobby, the continue after death, and
 // the rules they rest on (hit window and death types, growth, difficulty steps, revivals).
 using System.Collections.Generic;
 using System.Linq;
