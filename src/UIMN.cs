@@ -169,8 +169,7 @@ public class UIMN : MonoBehaviour
 		_tweenObj[15].transform.localPosition = _tweenObj[15].GetComponent<UIButtonTweenSet>()._pos1;
 		_tweenObj[16].transform.localPosition = _tweenObj[16].GetComponent<UIButtonTweenSet>()._pos1;
 		_tweenObj[14].GetComponent<UIPanel>().alpha = 0;
-		TweenAlpha _tween1 = _tweenObj[17].GetComponent<TweenAlpha>();
-		_tween1.enabled = true;
+		_tweenObj[17].GetComponent<TweenAlpha>().enabled = true;
 		// The lobby buttons enter 0.1 s apart for a staggered slide-in.
 		yield return new WaitForSeconds(0.1f);		
 		UITweenPosion(11, true);
@@ -473,29 +472,29 @@ public class UIMN : MonoBehaviour
 	}
 	public void ToggleGroup(List<GameObject> _toggleList, bool _dir)
 	{
-		TweenScale Tween1;
+		TweenScale _tween;
 		for(int i=0; i<_toggleList.Count; i++)
 		{
 			_toggleList[i].SetActive(true);
-			Tween1 = _toggleList[i].GetComponent<TweenScale>();
+			_tween = _toggleList[i].GetComponent<TweenScale>();
 			if(_dir)
 			{
 				GameData.Instance._backKeyHandeler._lobbyState = BackKeyHandler.LobbyState.lobby_btnGroup;
 				// Each item opens 0.02 s after the previous one, so 4 items start at 0, 0.02, 0.04
 				// and 0.06 s.
-				Tween1.delay = 0.02f * i;
-				Tween1.PlayForward();
+				_tween.delay = 0.02f * i;
+				_tween.PlayForward();
 			}
 			else
 			{
 				GameData.Instance._backKeyHandeler._lobbyState = BackKeyHandler.LobbyState.lobby_none;
 				// Reverse delays run the other way, so the last item closes first. For example,
 				// with 4 items, item 0 waits 0.06 s and item 3 waits 0 s.
-				Tween1.delay = ((_toggleList.Count -1)* 0.02f) -(0.02f * i);
-				Tween1.PlayReverse();
+				_tween.delay = ((_toggleList.Count -1)* 0.02f) -(0.02f * i);
+				_tween.PlayReverse();
 			}
-			Tween1.ResetToBeginning();
-			Tween1.enabled = true;
+			_tween.ResetToBeginning();
+			_tween.enabled = true;
 		}
 	}
 	public IEnumerator ToggleBtnClose(GameObject _obj)
@@ -642,40 +641,40 @@ public class UIMN : MonoBehaviour
 	public void CameraZoom(float power, bool reverse = false)
 	{
 		//만약 reverse가 false라면 power만큼 멀어지고, true라면 원복한다
-		Vector3 from0 = Vector3.zero;
-		Vector3 to0 = Vector3.zero;
-		Vector3 _from10 = Vector3.zero;
-		Vector3 _to10 = Vector3.zero;
+		Vector3 _from = Vector3.zero;
+		Vector3 _to = Vector3.zero;
+		Vector3 _nearFromAdd = Vector3.zero;
+		Vector3 _nearToAdd = Vector3.zero;
 		if(!reverse)
 		{
-			from0 = new Vector3(power, power, 1f);
-			to0 = new Vector3(1f, 1f, 1f);
-			_from10 = new Vector3(0.1f, 0.1f, 0f);
+			_from = new Vector3(power, power, 1f);
+			_to = new Vector3(1f, 1f, 1f);
+			_nearFromAdd = new Vector3(0.1f, 0.1f, 0f);
 		}
 		else
 		{
-			from0 = new Vector3(1f, 1f, 1f);
-			to0 = new Vector3(power, power, 1f);
-			_to10 = new Vector3(0.1f, 0.1f, 0f);
+			_from = new Vector3(1f, 1f, 1f);
+			_to = new Vector3(power, power, 1f);
+			_nearToAdd = new Vector3(0.1f, 0.1f, 0f);
 		}
-		TweenScale tween0 = GameData.Instance._stageMN._middleObj;
-		TweenScale _tween10 = GameData.Instance._stageMN._nearObj;
-		tween0.from = from0;
-		tween0.to = to0;
-		tween0.ResetToBeginning();
-		tween0.enabled = true;
+		TweenScale _middleTween = GameData.Instance._stageMN._middleObj;
+		TweenScale _nearTween = GameData.Instance._stageMN._nearObj;
+		_middleTween.from = _from;
+		_middleTween.to = _to;
+		_middleTween.ResetToBeginning();
+		_middleTween.enabled = true;
 		// The near layer always runs 0.1 larger than the middle layer to give a depth effect. With
 		// power 1.5 the middle layer zooms from 1.5 to 1 and the near layer from 1.6 to 1.
 		// Reversed, they go from 1 to 1.5 and from 1 to 1.6.
-		_tween10.from = from0 + _from10;
-		_tween10.to = to0 + _to10;
-		_tween10.ResetToBeginning();
-		_tween10.enabled = true;
+		_nearTween.from = _from + _nearFromAdd;
+		_nearTween.to = _to + _nearToAdd;
+		_nearTween.ResetToBeginning();
+		_nearTween.enabled = true;
 	}
 	//LOADING 텍스트 출력
 	public void SetLoadingMSG(string msg)
 	{
-		_inGameLabelUI[3].text = msg.ToString();
+		_inGameLabelUI[3].text = msg;
 	}
 	public void AlphaLoadingMSG()
 	{
@@ -720,8 +719,7 @@ public class UIMN : MonoBehaviour
 		_tweenObj[16].transform.localPosition = _tweenObj[16].GetComponent<UIButtonTweenSet>()._pos1;
 		_tweenObj[18].transform.localPosition = _tweenObj[18].GetComponent<UIButtonTweenSet>()._pos1;
 		UITweenPosion(11, true);
-		TweenAlpha _tween1 = _tweenObj[17].GetComponent<TweenAlpha>();
-		_tween1.enabled = true;
+		_tweenObj[17].GetComponent<TweenAlpha>().enabled = true;
 	}
 	//맨 처음 Player와 관련된 UI들을 초기화시키기 위해 출력한다.
 	public void InitPlayerObj()
@@ -740,8 +738,7 @@ public class UIMN : MonoBehaviour
 		{
 			Debug.Log("선물상자 닫기");
 		}
-		UIButtonTweenSet _tween = _tweenObj[num].GetComponent<UIButtonTweenSet>();
-		_tween.SetTween(dir);
+		_tweenObj[num].GetComponent<UIButtonTweenSet>().SetTween(dir);
 	}
 	public void UITweenAlpha(GameObject obj, bool dir)
 	{
@@ -810,19 +807,19 @@ public class UIMN : MonoBehaviour
 	//Gage Show
 	public void DrawFillChange(int num, float amount)
 	{
-		StringBuilder temp = new StringBuilder();
+		StringBuilder sb = new StringBuilder();
 		// amount is 0 to 1. For example, 0.456 becomes "45.6 %". The "N1" format follows the
 		// current culture's separators. The label is blanked while the player is sizing up, but
 		// the fill bar still updates.
-		temp.Append((amount * 100).ToString("N1"));
-		temp.Append(" %");
+		sb.Append((amount * 100).ToString("N1"));
+		sb.Append(" %");
 		if(GameData.Instance._player._sizeUp)
 		{
 			_inGameLabelUI[0].text = string.Empty;
 		}
 		else
 		{
-			_inGameLabelUI[0].text = temp.ToString();
+			_inGameLabelUI[0].text = sb.ToString();
 		}
 		
 		_inGameSpriteUI[0].fillAmount = amount;
@@ -849,10 +846,10 @@ public class UIMN : MonoBehaviour
 		{
 			_uiObj[1].SetActive(true);
 			UITweenAlpha(_uiObj[1], true);
-			StringBuilder temp = new StringBuilder();
-            temp.Append("Level ");
-            temp.Append(_monsterSaveData._lv);
-            _inGameLabelUI[9].text = temp.ToString();
+			StringBuilder sb = new StringBuilder();
+            sb.Append("Level ");
+            sb.Append(_monsterSaveData._lv);
+            _inGameLabelUI[9].text = sb.ToString();
 
 			float _allExp = 0;
 			if(_monsterSaveData._lv == 1)
@@ -866,23 +863,22 @@ public class UIMN : MonoBehaviour
 			// Fraction of the current level's threshold. For example, 30 exp at level 1 with exp1
 			// = 120 gives a fill of 0.25 and the label "30 / 120". Only levels 1 and 2 have a
 			// threshold read here.
-			float _amount = _monsterSaveData._exp * 1f / _allExp;
-			_inGameSpriteUI[1].fillAmount = _amount;
+			_inGameSpriteUI[1].fillAmount = _monsterSaveData._exp / _allExp;
 
-			temp = new StringBuilder();
-            temp.Append(_monsterSaveData._exp);
-            temp.Append(" / ");
-            temp.Append(_allExp.ToString());
-			_inGameLabelUI[10].text = temp.ToString();
+			sb = new StringBuilder();
+            sb.Append(_monsterSaveData._exp);
+            sb.Append(" / ");
+            sb.Append(_allExp.ToString());
+			_inGameLabelUI[10].text = sb.ToString();
 			
 		}
         else
         {
             _uiObj[1].SetActive(false);
-            StringBuilder temp = new StringBuilder();
-            temp.Append("Level ");
-            temp.Append(_monsterSaveData._lv);
-            _inGameLabelUI[9].text = temp.ToString();		
+            StringBuilder sb = new StringBuilder();
+            sb.Append("Level ");
+            sb.Append(_monsterSaveData._lv);
+            _inGameLabelUI[9].text = sb.ToString();		
         }
 	}
 	//몬스터 스킬 ICON 적용
@@ -905,8 +901,7 @@ public class UIMN : MonoBehaviour
 	public void SetMonsterSkillExplain()
 	{
 		string _loc = Localization.Get(GameData.Instance._localizationBuilder.SentenceBuild("SKILL_EX_", GameData.Instance._player._skillNum));
-		string _loc2 = GameData.Instance._localizationBuilder.SentenceBuild(_loc);
-		ToastPopup(_loc2);
+		ToastPopup(GameData.Instance._localizationBuilder.SentenceBuild(_loc));
 	}
 	public IEnumerator MonsterSkillExplainMove(string text)
 	{
@@ -985,7 +980,7 @@ public class UIMN : MonoBehaviour
 	public void SetPriceMonster(int num)
 	{
 		GameData.MonsterSaveData _monsterSaveData = GameData.Instance._playerData._monsterSaveDataDic[num];
-		StringBuilder temp = new StringBuilder();
+		StringBuilder sb = new StringBuilder();
 		// The checks run in priority order: an owned monster shows "use" even if it has a cost,
 		// then coin cost, then event, then paid price.
 		if(_monsterSaveData._lv > 0)
@@ -998,8 +993,8 @@ public class UIMN : MonoBehaviour
 			//코인
 
 			SetPurchaseBtn(3);
-			temp.Append(GameData.Instance._monsterDataList[num]._cost.ToString());
-			_inGameLabelUI[5].text = temp.ToString();
+			sb.Append(GameData.Instance._monsterDataList[num]._cost.ToString());
+			_inGameLabelUI[5].text = sb.ToString();
 		}
 		else if(GameData.Instance._monsterDataList[num]._eventId > 0)
 		{
@@ -1021,9 +1016,9 @@ public class UIMN : MonoBehaviour
 		else if(GameData.Instance._monsterDataList[num]._purchaseCost > 0)
 		{
 			SetPurchaseBtn(5);
-			temp.Append(GameData.Instance._monsterDataList[num]._purchaseCost);
-			temp.Append(" $");
-			_inGameLabelUI[12].text = temp.ToString();
+			sb.Append(GameData.Instance._monsterDataList[num]._purchaseCost);
+			sb.Append(" $");
+			_inGameLabelUI[12].text = sb.ToString();
 		}
 	}
 	public void FontLabelLocalization()
@@ -1115,7 +1110,7 @@ public class UIMN : MonoBehaviour
 			case(6): //조건 미충족
 				_uiObj[45].SetActive(true);
 			break;
-			case(7): //리플레이 불가
+			case((int)PopupType.RevivalAds): //리플레이 불가
 				_uiObj[46].SetActive(true);
 			break;
 			case(8): //보물상자 받기
@@ -1294,8 +1289,7 @@ public class UIMN : MonoBehaviour
 		GameData.Instance._backKeyHandeler.ScreenShotChk();
 		GameData.Instance._monsterUI._touchChk = false;
 		UITweenAlpha(_panelObj[8], true);
-		string _txt = Localization.Get("UI_GAME_EX2");
-		_inGameLabelUI[21].text = _txt;
+		_inGameLabelUI[21].text = Localization.Get("UI_GAME_EX2");
 		GameData.Instance._soundMN.CallEffectSound(0);
 		_effectList[1].SetActive(false);
 		_effectList[1].SetActive(true);
@@ -1320,7 +1314,6 @@ public class UIMN : MonoBehaviour
 	}
 	public void BestScoreIcon()
 	{
-		bool temp = true;
 		string _showTxt = string.Empty;
 		bool isOn = GameData.Instance._playerData._bestScorePopup;
 		if(!isOn)
@@ -1330,7 +1323,7 @@ public class UIMN : MonoBehaviour
 			_inGameSpriteUI[4].alpha = 0.3f;
 			_showTxt = Localization.Get("OPTION_BEST_ON");
 		}
-		else if(isOn == temp)
+		else if(isOn)
 		{
 			_inGameSpriteUI[4].alpha = 1f;
 			_showTxt = Localization.Get("OPTION_BEST_OFF");
@@ -1344,7 +1337,7 @@ public class UIMN : MonoBehaviour
 	//리플레이 버튼 클릭할경우 팝업 다시 사용하기
 	public void ReOpenReplay()
 	{
-		PopUPBox(7, string.Empty, null, string.Empty);
+		PopUPBox((int)PopupType.RevivalAds, string.Empty, null, string.Empty);
 	}
 	public void ReOpenPresent()
 	{
@@ -1368,7 +1361,6 @@ public class UIMN : MonoBehaviour
 	}
 	public void RecordOnOffIcon()
 	{
-		bool temp = true;
 		string _showTxt = string.Empty;
 		bool isOn = GameData.Instance._playerData._playRecord;
 		if(!isOn)
@@ -1377,7 +1369,7 @@ public class UIMN : MonoBehaviour
 			_inGameSpriteUI[5].color = Color.white;
 			_showTxt = Localization.Get("OPTION_REC_ON");
 		}
-		else if(isOn == temp)
+		else if(isOn)
 		{
 			_inGameSpriteUI[5].color = Color.red;
 			_showTxt = Localization.Get("OPTION_REC_OFF");
@@ -1391,9 +1383,7 @@ public class UIMN : MonoBehaviour
 	//Move Upload Movie
 	public void ShowMovieUploadIcon(bool dir)
 	{
-		bool up = true;
 		UIButtonTweenSet _tween = _tweenObj[6].GetComponent<UIButtonTweenSet>();
-		Vector3 temp;
 		if(!dir) 
 		{
 			// The upload icon counts as shown when its y is above -10. It is retracted only then,
@@ -1403,10 +1393,9 @@ public class UIMN : MonoBehaviour
 				_tween.SetTween(false);
 			}
 		}
-		else if(dir == up)
+		else if(dir)
 		{
-			temp = _tweenObj[6].transform.localPosition;
-			if(temp.y < -10)
+			if(_tweenObj[6].transform.localPosition.y < -10)
 			{
 				_tween.SetTween(true);
 			}
@@ -1414,9 +1403,7 @@ public class UIMN : MonoBehaviour
 	}
 	public void ShowRecordingIcon(bool dir)
 	{
-		bool up = true;
 		UIButtonTweenSet _tween = _tweenObj[7].GetComponent<UIButtonTweenSet>();
-		Vector3 temp;
 		if(!dir) 
 		{
 			// The recording icon counts as shown when its y is below 0. These tests stop a tween
@@ -1426,10 +1413,9 @@ public class UIMN : MonoBehaviour
 				_tween.SetTween(false);
 			}
 		}
-		else if(dir == up)
+		else if(dir)
 		{
-			temp = _tweenObj[7].transform.localPosition;
-			if(temp.y > 0)
+			if(_tweenObj[7].transform.localPosition.y > 0)
 			{
 				_tween.SetTween(true);
 			}
@@ -1442,10 +1428,10 @@ public class UIMN : MonoBehaviour
 	public void PauseBtn()
 	{
 		_isOpenPuasePopup = true;
-		string btnTest1 = Localization.Get("PAUSE_CONTINUE");
-		string btnTest2 = Localization.Get("PAUSE_QUIT");
-		_inGameLabelUI[16].text = btnTest1;
-		_inGameLabelUI[17].text = btnTest2;
+		string continueTxt = Localization.Get("PAUSE_CONTINUE");
+		string quitTxt = Localization.Get("PAUSE_QUIT");
+		_inGameLabelUI[16].text = continueTxt;
+		_inGameLabelUI[17].text = quitTxt;
 		string msg = Localization.Get("PAUSE_TITLE");
 		GameObject _obj = GameData.Instance._gm.gameObject;
 		switch(GameData.Instance._gm._gameState)
@@ -1636,16 +1622,16 @@ public class UIMN : MonoBehaviour
 			_btnGroupGoldTimer[0].SetActive(false);
 			_btnGroupGoldTimer[1].SetActive(true);
 			_btnCollider[0].enabled = false;
-			int _temp1 = GameData.Instance._playerData._adsGiftGoldTimer;
+			int _remainSec = GameData.Instance._playerData._adsGiftGoldTimer;
 			
 			// Splits the remaining seconds into hours, minutes and seconds. For example, 3725
 			// gives 1 h, 2 min and 5 s, shown as "01:02:05". Hours always get exactly one leading
 			// "0", while minutes and seconds are padded only when below 10.
-			int hour = _temp1 / 3600;
-			_temp1 -= hour * 3600;
-			int min = _temp1 / 60;
-			_temp1 -= min * 60;
-			int sec = _temp1;
+			int hour = _remainSec / 3600;
+			_remainSec -= hour * 3600;
+			int min = _remainSec / 60;
+			_remainSec -= min * 60;
+			int sec = _remainSec;
 			string hourStr = "0" + hour.ToString();
 			string minStr = (min >= 10) ? min.ToString() : "0" + min.ToString();
 			string secStr = (sec >= 10) ? sec.ToString() : "0" + sec.ToString();
@@ -1664,14 +1650,14 @@ public class UIMN : MonoBehaviour
 			_btnGroupRevivalTimer[0].SetActive(false);
 			_btnGroupRevivalTimer[1].SetActive(true);
 			_btnCollider[1].enabled = false;
-			int _temp1 = GameData.Instance._playerData._adsGiftRevivalTimer;
+			int _remainSec = GameData.Instance._playerData._adsGiftRevivalTimer;
 			
 			// Same split as for the gold timer above. For example, 59 s gives "00:00:59".
-			int hour = _temp1 / 3600;
-			_temp1 -= hour * 3600;
-			int min = _temp1 / 60;
-			_temp1 -= min * 60;
-			int sec = _temp1;
+			int hour = _remainSec / 3600;
+			_remainSec -= hour * 3600;
+			int min = _remainSec / 60;
+			_remainSec -= min * 60;
+			int sec = _remainSec;
 			string hourStr = "0" + hour.ToString();
 			string minStr = (min >= 10) ? min.ToString() : "0" + min.ToString();
 			string secStr = (sec >= 10) ? sec.ToString() : "0" + sec.ToString();
