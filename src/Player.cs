@@ -66,7 +66,6 @@ public class Player : MonoBehaviour
     [HideInInspector]
     public float _xposRate;             //몬스터 좌표값 가상 값.
 
-    private float _stateChangeTimer;
     public float _playerTriggerOffTimeLimit;
 
     public bool _isApplyParameter;
@@ -219,8 +218,7 @@ public class Player : MonoBehaviour
         //All Tap On..
         if (Time.timeScale == 1)
         {
-            GM.GameState _gameState = GameData.Instance._gm._gameState;
-            switch (_gameState)
+            switch (GameData.Instance._gm._gameState)
             {
                 case (GM.GameState.inGame):
                     {
@@ -290,10 +288,9 @@ public class Player : MonoBehaviour
                                             // drop is quadratic in time. It is skipped while the
                                             // tutorial sits at jumpComplete, so the monster hangs
                                             // at the top.
-                                            float _tempValue = _player.transform.localPosition.y - (_weight * _upMaxCount * Time.fixedDeltaTime);
+                                            float _fallPosY = _player.transform.localPosition.y - (_weight * _upMaxCount * Time.fixedDeltaTime);
                                             _upMaxCount++;
-                                            Vector3 _temppos = new Vector3(-450, _tempValue, 0);
-                                            _player.transform.localPosition = _temppos;
+                                            _player.transform.localPosition = new Vector3(-450, _fallPosY, 0);
                                         }
                                     }
                                 }
@@ -324,7 +321,7 @@ public class Player : MonoBehaviour
                                     _downFactor++;
                                     // The fall speeds up each frame by _downFactor * 0.1 *
                                     // fixedDeltaTime.
-                                    _downValue += (float)_downFactor * 0.1f * Time.fixedDeltaTime;
+                                    _downValue += _downFactor * 0.1f * Time.fixedDeltaTime;
                                     _posY -= _downValue;
 
                                     if (_downChk)
@@ -425,8 +422,7 @@ public class Player : MonoBehaviour
             if (_timerForEye > _timerForEyeLim)
             {
                 // The next blink comes after a random 0.1 to 5 seconds.
-                float _newTimerValue = UnityEngine.Random.Range(0.1f, 5);
-                _timerForEyeLim = _newTimerValue;
+                _timerForEyeLim = UnityEngine.Random.Range(0.1f, 5);
                 _timerForEye = 0;
                 SetEye();
             }
@@ -607,8 +603,8 @@ public class Player : MonoBehaviour
 
                             // This is the distance between monster and enemy. It decides perfect
                             // below 5, great below 20, and good otherwise.
-                            float _playerPos = Mathf.Abs(_monsterPos - _hitPos);
-                            SetChkAttackAccuracy(_front, _back, _playerPos);
+                            float _hitDistance = Mathf.Abs(_monsterPos - _hitPos);
+                            SetChkAttackAccuracy(_front, _back, _hitDistance);
 
 
                             SizeCheck(_nowSaveData._lv);
@@ -850,8 +846,7 @@ public class Player : MonoBehaviour
         }
         else
         {
-            string _text = Localization.Get("Error_MSG_4");
-            GameData.Instance._uiMN.PopUPBox((int)UIMN.PopupType.NotCoin, _text, GameData.Instance._uiMN.gameObject, "ReOpenReplay");
+            GameData.Instance._uiMN.PopUPBox((int)UIMN.PopupType.NotCoin, Localization.Get("Error_MSG_4"), GameData.Instance._uiMN.gameObject, "ReOpenReplay");
         }
 
     }
@@ -933,7 +928,7 @@ public class Player : MonoBehaviour
     }
     #endregion
 
-    public void SetChkAttackAccuracy(float dx1, float dx2, float playerPos)
+    public void SetChkAttackAccuracy(float front, float back, float distance)
     {
         _attackChk = true;
         int _texOrder = 0;
@@ -942,11 +937,11 @@ public class Player : MonoBehaviour
 
 
         //문구 정확도 체크
-        if (playerPos < 5)
+        if (distance < 5)
         {
             _texOrder = 0;
         }
-        else if (playerPos < 20)
+        else if (distance < 20)
         {
             _texOrder = 1;
         }
@@ -1047,7 +1042,6 @@ public class Player : MonoBehaviour
 
     public void SizeCheck(int lv)
     {
-        int _tmpBiteNum = 0;
 
 
         if (GameData.Instance._tutorialMN._isTutorial == false)
@@ -1111,7 +1105,7 @@ public class Player : MonoBehaviour
             else
             {
                 //percent
-                float _percent = (float)(_myBite * _tmpMaxMon) / _growth;
+                float _percent = (_myBite * _tmpMaxMon) / _growth;
                 // The first argument is the bites still needed, such as 20 - 10 = 10, truncated to
                 // an int.
                 GameData.Instance._uiMN.DrawFillChange((int)(_growth - (_myBite * _tmpMaxMon)), _percent);
