@@ -95,7 +95,6 @@ public class MonsterUI : MonoBehaviour
                     {
                         int touchTarget = 0;
                         float swapDis = 0f;
-                        float swapDis2 = 0f;
                         bool dragChk = false;
 
                         // Real touches take priority; with no finger down the mouse pointer is
@@ -278,21 +277,21 @@ public class MonsterUI : MonoBehaviour
 
     public void SelectRight()
     {
-        int chkValue = 0;
+        int nowNum = 0;
 
         switch (GameData.Instance._gm._gameState)
         {
             case GM.GameState.lobby:
-                chkValue = _nowSelectMonsterNum;
+                nowNum = _nowSelectMonsterNum;
                 break;
             case GM.GameState.store:
-                chkValue = _nowSelectMapNum;
+                nowNum = _nowSelectMapNum;
                 Debug.Log("_nowSelectMapNum " + _nowSelectMapNum);
                 break;
         }
 
         // The last valid index is _listLimit - 1; going further right is ignored.
-        if (chkValue < _listLimit - 1)
+        if (nowNum < _listLimit - 1)
         {
             if (!_springOn)
             {
@@ -324,8 +323,7 @@ public class MonsterUI : MonoBehaviour
             _nextNum = _nowSelectMonsterNum + num;
             _beforeNum = _nowSelectMonsterNum;
             _nowSelectMonsterNum = _nextNum;
-            float nextXValue = _skinDistance * -num;
-            _nextXValue = nextXValue;
+            _nextXValue = _skinDistance * -num;
             // Opening happens before _springOn is set, so the incoming item is already placed
             // off-screen when the first lerp frame runs.
             OpenMonsterSkin(_nextNum);

@@ -72,9 +72,9 @@ public class TutorialMN : MonoBehaviour {
     public int _tutorialStepOrder;
                
                 
-    private int _tempScore;
-    private float _tempFillAmount;
-    private int _nextBtnClick;
+    private int _lastBiteNum;
+    private float _fillAmount;
+    private int _mentIndex;
 
     /// <summary>
     /// Overall tutorial phase; it is set to progress while a full-screen dialog popup is open, but
@@ -133,10 +133,10 @@ public class TutorialMN : MonoBehaviour {
     public void InitTutorial() {
         // Popup index 2 slides in each time the tutorial is initialised, so the list must hold at
         // least three entries.
-        var tpTemp = _tutorialPopup[2].GetComponent<TweenPosition>();
-        tpTemp.ResetToBeginning();
-        tpTemp.PlayForward();
-        tpTemp.enabled = true;
+        var popupTween = _tutorialPopup[2].GetComponent<TweenPosition>();
+        popupTween.ResetToBeginning();
+        popupTween.PlayForward();
+        popupTween.enabled = true;
         _tutorialPopup[2].SetActive(true);
         // The tutorial-seen flag is saved at the start rather than at the end, so quitting midway
         // still counts as having seen it.
@@ -154,8 +154,8 @@ public class TutorialMN : MonoBehaviour {
         _isChkDestroy = true;
         _isChkMegaMon = false;
         _isCanLevelUp = true;
-        _tempScore = 0;
-        _tempFillAmount = 0;
+        _lastBiteNum = 0;
+        _fillAmount = 0;
         _isUITutorial = false;
 
         // Set last so Update starts stepping only after every counter and flag above has been
@@ -340,19 +340,19 @@ public class TutorialMN : MonoBehaviour {
                             GameData.Instance._uiMN.ScoreInit(0);
                         }
 
-                        Transform tempTrans;
+                        Transform enemyTrans;
                         for (int i = 0; i < GameData.Instance._enemyMN._existEnemyObj.Count; i++) {
                             // An enemy counts as dodged once it passes x = -700 without a crash,
                             // and only when its x scale is exactly 1.2. This is a float equality
                             // check, so a scale that is off by any amount is never counted.
                             if (GameData.Instance._enemyMN._existEnemyObj[i].transform.localPosition.x < -700) {
-                                tempTrans = GameData.Instance._enemyMN._existEnemyObj[i].transform;
-                                if (!tempTrans.GetComponent<Enemy>()._isChkCrash) {
-                                    if (tempTrans.transform.localScale.x == 1.2f) {
-                                        Debug.Log("큰몬스터 피하기 " +tempTrans.transform.localScale.x);
+                                enemyTrans = GameData.Instance._enemyMN._existEnemyObj[i].transform;
+                                if (!enemyTrans.GetComponent<Enemy>()._isChkCrash) {
+                                    if (enemyTrans.transform.localScale.x == 1.2f) {
+                                        Debug.Log("큰몬스터 피하기 " +enemyTrans.transform.localScale.x);
                                         // Marking it as crashed stops the same enemy from being
                                         // counted again on later frames while it stays past -700.
-                                        tempTrans.GetComponent<Enemy>()._isChkCrash = true;
+                                        enemyTrans.GetComponent<Enemy>()._isChkCrash = true;
                                         _tutorialDodge += 1;
 
                                         if(_tutorialDodge == 2) {
@@ -403,22 +403,22 @@ public class TutorialMN : MonoBehaviour {
                             GameData.Instance._enemyMN._enemySize = 5;
                         }
                         //레벨업 체크.
-                        if (GameData.Instance._gm._biteNum > _tempScore && _isCanLevelUp && !GameData.Instance._player._sizeUp) {
+                        if (GameData.Instance._gm._biteNum > _lastBiteNum && _isCanLevelUp && !GameData.Instance._player._sizeUp) {
                             // Each new bite adds 0.5 to the fill. Two bites give 1.0 (at or above
                             // the 0.9 threshold) and trigger SizeUp.
-                            _tempFillAmount += 0.5f;
-                            if ((_tempFillAmount) >= 0.9f) {
-                                _tempFillAmount = 1.0f;
+                            _fillAmount += 0.5f;
+                            if ((_fillAmount) >= 0.9f) {
+                                _fillAmount = 1.0f;
                                 GameData.Instance._player.SizeUp();
                             }
-                            GameData.Instance._uiMN.ScoreInit(GameData.Instance._gm._biteNum, _tempFillAmount);
-                            // _isCanLevelUp, together with the _tempScore check below, lets each
+                            GameData.Instance._uiMN.ScoreInit(GameData.Instance._gm._biteNum, _fillAmount);
+                            // _isCanLevelUp, together with the _lastBiteNum check below, lets each
                             // rise in _biteNum count once.
                             _isCanLevelUp = false;
                         }
 
-                        if (_tempScore < GameData.Instance._gm._biteNum) {
-                            _tempScore = GameData.Instance._gm._biteNum;
+                        if (_lastBiteNum < GameData.Instance._gm._biteNum) {
+                            _lastBiteNum = GameData.Instance._gm._biteNum;
                             _isCanLevelUp = true;
                         }
 
@@ -501,13 +501,13 @@ public class TutorialMN : MonoBehaviour {
     public void NextBtnClick() {
         // Each press shows the next queued line. A press after the last line marks the step as
         // finished and resets the index. With an empty list, the first press finishes at once.
-        if(_nextBtnClick == _tutorialMent.Count) {
+        if(_mentIndex == _tutorialMent.Count) {
             _stepProgress = StepProgress.fin;
-            _nextBtnClick = 0;
+            _mentIndex = 0;
             
         } else {
-            _dialogLabel.text = _tutorialMent[_nextBtnClick];
-            _nextBtnClick++;
+            _dialogLabel.text = _tutorialMent[_mentIndex];
+            _mentIndex++;
         }
     }
 
