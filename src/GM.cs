@@ -273,8 +273,7 @@ public class GM : MonoBehaviour
     {        
         //퍼즈인 경우 Time.timeScale이 0이므로 unscaledDeltaTime로 측정함
 
-        float delta = Time.timeScale > 0 ? Time.deltaTime : Time.unscaledDeltaTime;
-        _timerForInit += delta;
+        _timerForInit += Time.timeScale > 0 ? Time.deltaTime : Time.unscaledDeltaTime;
         if (_timerForInit > _timerForInitLim)
         {
             return true;
@@ -420,8 +419,7 @@ public class GM : MonoBehaviour
 
     public bool CheckBestScoreImmediate(int num)
     {
-        bool state = num > GameData.Instance._playerData._bestByteCount ? true : false;
-        return state;
+        return num > GameData.Instance._playerData._bestByteCount;
     }
 
 

@@ -242,8 +242,7 @@ public class GameData
     public static float dT {
         get
          {
-            float delta = Time.timeScale > 0 ? Time.deltaTime : Time.unscaledDeltaTime;
-            return delta;
+            return Time.timeScale > 0 ? Time.deltaTime : Time.unscaledDeltaTime;
         }
         set { } 
     }
@@ -252,7 +251,7 @@ public class GameData
     {
         if(_saveChk == false)
         {
-            bool exceptionDakchk = false;
+            bool exceptionChk = false;
             if (_firstDataSave)
             {
                 _firstDataSave = false;
@@ -290,7 +289,7 @@ public class GameData
             catch (System.Exception e)
             {                
                 Debug.Log(e);                
-                exceptionDakchk = true;
+                exceptionChk = true;
             }
             finally 
             {
@@ -302,7 +301,7 @@ public class GameData
             }                        
             _saveChk = false;
 
-            if (exceptionDakchk)
+            if (exceptionChk)
             {
                 Debug.Log("Save game failed");
             }
@@ -318,8 +317,8 @@ public class GameData
     public IEnumerator LoadData()
     {
         //세이브 파일 중 가장 최근의 총 플레이타임을 기록하고 있는 파일을 불러옴
-        double _maxChk = 0;
-        int _maxNum = 0;
+        double _maxPlayTime = 0;
+        int _maxFileNum = 0;
 
         bool _fileChk = false;
         bool _dataChk = false;
@@ -348,10 +347,10 @@ public class GameData
                     if (data != null)
                     {
                         _dataChk = true;
-                        if (data._totalPlayTime > _maxChk)
+                        if (data._totalPlayTime > _maxPlayTime)
                         {
-                            _maxChk = data._totalPlayTime;
-                            _maxNum = i;
+                            _maxPlayTime = data._totalPlayTime;
+                            _maxFileNum = i;
                         }                        
 
                     }
@@ -367,7 +366,7 @@ public class GameData
         {
             if (_dataChk)
             {
-                string _fileName = string.Format("{0}{1}{2}{3}", persistentPath, "/SaveFile", _maxNum, ".dat");
+                string _fileName = string.Format("{0}{1}{2}{3}", persistentPath, "/SaveFile", _maxFileNum, ".dat");
                 file = File.Open(_fileName, FileMode.Open);
                 if (file.Length > 0 && file != null)
                 {

@@ -90,7 +90,6 @@ public class StageMN : MonoBehaviour
             _middleObj = _themeList[num]._middleObj;
 
 
-            TweenAlpha currentOpacity = _nowSelectedTheme.GetComponent<TweenAlpha>();
             TweenAlpha changeOpacity = _themeList[num].GetComponent<TweenAlpha>();
             // Reset before setting from/to so the fade restarts at 0 even if this tween ran
             // before.
@@ -126,11 +125,11 @@ public class StageMN : MonoBehaviour
 
             for (int i = 0; i < GameData.Instance._uiMN._mainUIListTyp2.Count; i++)
             {
-                TweenColor changeColor1 = GameData.Instance._uiMN._mainUIListTyp2[i].GetComponent<TweenColor>();
-                changeColor1.from = GameData.Instance._uiMN._mainUIListTyp2[i].color;
-                changeColor1.to = _themeList[num]._mainColor2;
-                changeColor1.ResetToBeginning();
-                changeColor1.enabled = true;
+                TweenColor changeColor2 = GameData.Instance._uiMN._mainUIListTyp2[i].GetComponent<TweenColor>();
+                changeColor2.from = GameData.Instance._uiMN._mainUIListTyp2[i].color;
+                changeColor2.to = _themeList[num]._mainColor2;
+                changeColor2.ResetToBeginning();
+                changeColor2.enabled = true;
             } 
             //△테마 변경시 메인 ui 색 바꾸기
 
@@ -188,11 +187,11 @@ public class StageMN : MonoBehaviour
 
             for (int i = 0; i < GameData.Instance._uiMN._mainUIListTyp2.Count; i++)
             {
-                TweenColor changeColor1 = GameData.Instance._uiMN._mainUIListTyp2[i].GetComponent<TweenColor>();
-                changeColor1.from = GameData.Instance._uiMN._mainUIListTyp2[i].color;
-                changeColor1.to = _themeList[num]._mainColor2;
-                changeColor1.ResetToBeginning();
-                changeColor1.enabled = true;
+                TweenColor changeColor2 = GameData.Instance._uiMN._mainUIListTyp2[i].GetComponent<TweenColor>();
+                changeColor2.from = GameData.Instance._uiMN._mainUIListTyp2[i].color;
+                changeColor2.to = _themeList[num]._mainColor2;
+                changeColor2.ResetToBeginning();
+                changeColor2.enabled = true;
             }
             //△테마 변경시 메인 ui 색 바꾸기
         }
@@ -291,31 +290,31 @@ public class StageMN : MonoBehaviour
 			// its predecessor (the last one for tile 0), keeping the strip seamless.
 			if (_nearBgObj[i].transform.localPosition.x <= -1280.0f)
 			{
-                int num = 0;
+                int prevNum = 0;
                 if(i == 0)
                 {
-                    num = _nearBgObj.Count - 1;
+                    prevNum = _nearBgObj.Count - 1;
                 }else
                 {
-                    num = i - 1;
+                    prevNum = i - 1;
                 }
-                _nearBgObj[i].transform.localPosition = new Vector2(_nearBgObj[num].transform.localPosition.x + 1280.0f, 0);
+                _nearBgObj[i].transform.localPosition = new Vector2(_nearBgObj[prevNum].transform.localPosition.x + 1280.0f, 0);
 			}
 
 			// Uses < here but <= for the near layer; at exactly -1280 the middle tile waits one
 			// more step.
 			if (_middleBgObj[i].transform.localPosition.x < -1280.0f)
 			{
-                int num2 = 0;
+                int prevNum = 0;
                 if (i == 0)
                 {
-                    num2 = _middleBgObj.Count - 1;
+                    prevNum = _middleBgObj.Count - 1;
                 }
                 else
                 {
-                    num2 = i - 1;
+                    prevNum = i - 1;
                 }
-                _middleBgObj[i].transform.localPosition = new Vector2(_middleBgObj[num2].transform.localPosition.x + 1280.0f, 0);
+                _middleBgObj[i].transform.localPosition = new Vector2(_middleBgObj[prevNum].transform.localPosition.x + 1280.0f, 0);
 			}
 		}
 	}
