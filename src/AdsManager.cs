@@ -120,32 +120,33 @@ public class AdsManager : MonoBehaviour
         }
         else
         {
-            var sceneName =string.Empty;
+            var functionName =string.Empty;
             var msgOne = Localization.Get("ADS_NOT_READY");
             Debug.Log(Localization.Get("Error_MSG_1"));
-            // Picks the scene the not-ready popup reopens; types 4 and 5 reopen nothing.
+            // Picks the popup that the not-ready popup's button reopens; types 4 and 5 reopen
+            // nothing.
             switch (_rewardType)
             {
                 case 0:
-                    sceneName = "ReOpenPresent";
+                    functionName = "ReOpenPresent";
                     break;
                 case 1:
-                    sceneName = "ReOpenPresent";
+                    functionName = "ReOpenPresent";
                     break;
                 case 2:
-                    sceneName = "ReOpenPresent";
+                    functionName = "ReOpenPresent";
                     break;
-                case 3:
-                    sceneName = "ReOpenReplay";
+                case (int)RewardType.Revival:
+                    functionName = "ReOpenReplay";
                     break;
                 case 4:
-                    sceneName = string.Empty; //리워드 코인 구매 하기
+                    functionName = string.Empty; //리워드 코인 구매 하기
                     break;
                 case 5:
-                    sceneName = string.Empty;
+                    functionName = string.Empty;
                     break;
             }
-            _uiMN.PopUPBox(8, msgOne, _uiMN.gameObject, sceneName);
+            _uiMN.PopUPBox(8, msgOne, _uiMN.gameObject, functionName);
             // A failed check does not retry by itself, so a new load is requested here.
             _admobMN.RequestRewardBasedVideo(); //admob에서 리로드 해주는 기능이 없음으로 후에 다시 리로드
         }
@@ -187,7 +188,7 @@ public class AdsManager : MonoBehaviour
                             RewardProcess();
                             _uiMN.PopUPBox(1, msgOne, null, string.Empty);
                             break;
-                        case 3:
+                        case (int)RewardType.Revival:
                             Debug.Log(_rewardType + _msg);
                             _player.GetAdsRewardInGame();
                             msgOne = Localization.Get("ADS_DODGE_MODE");
@@ -227,7 +228,7 @@ public class AdsManager : MonoBehaviour
                         case 2:
                             GameData.Instance._uiMN.UITweenPosion(12, false);
                             break;
-                        case 3:
+                        case (int)RewardType.Revival:
                             GameData.Instance._player.DiePlayer();
                             break;
                         case 4:

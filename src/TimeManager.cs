@@ -23,11 +23,10 @@ public class TimeManager : MonoBehaviour
 
     public int _discountTimer; //접속 종료시 시간 경과를 체크할 용도
 
-	private float _giftPocketTimer; // 선물 보따리 시간 
 	public float _giftPocketTimerLimit;
 	public bool _giftPocketChk; //선물 보따리 열어준 UI가 사용중인지 체크
 
-    private bool chk;
+    private bool _firstGiftGiven;
 
     public long _deltaTime;
     public StringBuilder sb = new StringBuilder();
@@ -129,9 +128,9 @@ public class TimeManager : MonoBehaviour
 	//선물받기 새로 할당하는 함수
     public void AdsTimerReset()
     {
-        // The first call only marks the gift available and sets chk; later calls roll a new 60 to
-        // 119 second wait, as the int Range excludes the max.
-        if (chk)
+        // The first call only marks the gift available and sets _firstGiftGiven; later calls roll
+        // a new 60 to 119 second wait, as the int Range excludes the max.
+        if (_firstGiftGiven)
         {
             _adsGiftTimer = UnityEngine.Random.Range(60, 120); // 60~120초
             GameData.Instance._playerData._adsTimer = _adsGiftTimer; //광고보기 타이머에 값 할당
@@ -141,7 +140,7 @@ public class TimeManager : MonoBehaviour
         {
             GameData.Instance._playerData._adsTimer = 0;
             _giftChk = true;
-            chk = true;
+            _firstGiftGiven = true;
         }
     }
 
@@ -150,12 +149,12 @@ public class TimeManager : MonoBehaviour
     {
         if (GameData.Instance._playerData._adsTimer != 0) // 보상광고 시간 잔존 확인
         {
-            int temp1 = (int)GameData.Instance._playerData._adsTimer; // 광고보상 UI 텍스트 갱신
+            int remainSec = (int)GameData.Instance._playerData._adsTimer; // 광고보상 UI 텍스트 갱신
 
             sb = new StringBuilder();
             // Formats seconds as mm:ss; e.g. 95 gives 01:35.
-            int min = temp1 / 60;
-            int sec = temp1 % 60;
+            int min = remainSec / 60;
+            int sec = remainSec % 60;
             sb.Append(min.ToString("00"));
             sb.Append(":");
             sb.Append(sec.ToString("00"));
@@ -195,7 +194,7 @@ public class TimeManager : MonoBehaviour
 	/// <returns></returns>
     public bool ChkToday()
     {
-        bool temp = false;
+        bool isNewDay = false;
         // A zero saved time means no previous session: ten daily store ads are granted, offline
         // time is zero and it counts as a new day.
         if(GameData.Instance._playerData._lastPlayTime > 0)
@@ -214,13 +213,13 @@ public class TimeManager : MonoBehaviour
 			// local midnight.
 			if ((int)lastTimeSpan.TotalDays != (int)currentTimeSpan.TotalDays)
 			{
-				temp = true; // 다르면 true
+				isNewDay = true; // 다르면 true
 			}
 			else
 			{
-				temp = false; // 같으면 false
+				isNewDay = false; // 같으면 false
 			}
-            return temp;
+            return isNewDay;
         } else
         {
             Debug.Log("It's First Play");
