@@ -100,7 +100,6 @@ public class LoadMonsterInfo : MonoBehaviour {
             GameData.Instance._monsterData._upSpeed = float.Parse(_jsonList[i]["upSpeed"].ToString());
             GameData.Instance._monsterData._downSpeed = float.Parse(_jsonList[i]["downSpeed"].ToString());
             GameData.Instance._monsterData._attackRange = float.Parse(_jsonList[i]["attackRange"].ToString());
-            GameData.Instance._monsterData._attackRange = float.Parse(_jsonList[i]["attackRange"].ToString());
             GameData.Instance._monsterData._coinGet = (int)_jsonList[i]["coinGet"];
             GameData.Instance._monsterData._growth = float.Parse(_jsonList[i]["growth"].ToString());
             GameData.Instance._monsterData._revival = float.Parse(_jsonList[i]["revival"].ToString());

@@ -47,8 +47,8 @@ public class Loading : MonoBehaviour {
 
                 // When the game is paused with timeScale 0, unscaled time keeps the indicator
                 // cycling.
-                float timeScale = Time.timeScale > 0 ? Time.deltaTime : (Time.unscaledDeltaTime);
-                _timer += timeScale;
+                float deltaTime = Time.timeScale > 0 ? Time.deltaTime : (Time.unscaledDeltaTime);
+                _timer += deltaTime;
             }
 
         }

@@ -74,10 +74,10 @@ public class MonsterLobbyOpen : MonoBehaviour
 	public int GetValue()
 	{
 		int value = 0;
-		int tempIndex = Random.Range(0,_monsterLoadingNumber.Count);
+		int poolIndex = Random.Range(0,_monsterLoadingNumber.Count);
 
-		value = _monsterLoadingNumber[tempIndex];
-		_monsterLoadingNumber.Remove(_monsterLoadingNumber[tempIndex]);
+		value = _monsterLoadingNumber[poolIndex];
+		_monsterLoadingNumber.Remove(_monsterLoadingNumber[poolIndex]);
 		return value;
 	}
 }

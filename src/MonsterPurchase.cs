@@ -155,9 +155,7 @@ public class MonsterPurchase : MonoBehaviour
 	public void BuyMonsterDotRangers()
 	{
 		GameData.Instance._uiMN.PopUPClose();
-		string link = string.Empty;
-		link = "https://play.google.com/store/apps/details?id=com.example.partnergame";
-		Application.OpenURL (link);
+		Application.OpenURL ("https://play.google.com/store/apps/details?id=com.example.partnergame");
 		StartCoroutine(BuyMonsterDotRangersProcess());
 	}
 	public IEnumerator BuyMonsterDotRangersProcess()
@@ -181,9 +179,7 @@ public class MonsterPurchase : MonoBehaviour
 	public void BuyMonsterFacebook()
 	{
 		GameData.Instance._uiMN.PopUPClose();
-		string link = string.Empty;
-		link = "https://www.facebook.com/ExampleStudioPage";
-		Application.OpenURL (link);
+		Application.OpenURL ("https://www.facebook.com/ExampleStudioPage");
 		StartCoroutine(BuyMonsterFacebookProcess());
 	}
 	/// <summary>
@@ -240,7 +236,7 @@ public class MonsterPurchase : MonoBehaviour
 			LevelUpMonsterDone ();
 			// These UI objects are hidden after a level-up; index 1 only once the level passes 2,
 			// the last priced step.
-			GameData.Instance._uiMN._uiObj[14].SetActive(false);
+			GameData.Instance._uiMN._uiObj[(int)GameData.UISTATES.MaxUpgradeButton].SetActive(false);
 			if(GameData.Instance._playerData._monsterSaveDataDic [GameData.Instance._playerData._nowMonster]._lv>2)
 			{
 				GameData.Instance._uiMN._uiObj[1].SetActive(false);

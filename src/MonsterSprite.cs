@@ -40,11 +40,11 @@ public class MonsterSprite : MonoBehaviour
 		{
 			// Targets below 0.5 fade to 0 and others to 1, at 0.1 alpha per frame; a fade from 0
 			// to 1 takes 10 frames.
-			float sensitive = _nowValue < 0.5f ? -1 : 1;
+			float direction = _nowValue < 0.5f ? -1 : 1;
 			for (int i=0; i<_spriteList.Count; i++) {
 				if (_spriteList[i] == null) continue;
 				Color _col = _spriteList[i].color;
-				float _value = _col.a + (sensitive*0.1f);
+				float _value = _col.a + (direction*0.1f);
 				if(_nowValue<0.5f)
 				{
 					if(_value<=0)

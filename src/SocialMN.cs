@@ -84,11 +84,10 @@ public class SocialMN : MonoBehaviour {
     }
     public void UpdateLeaderBoard(int score)
     {
-        string stageName = string.Empty;  
-        stageName = _leaderBoardAndroid[GameData.Instance._stageMN._nowSelectThemeNum];
+        string leaderBoardId = _leaderBoardAndroid[GameData.Instance._stageMN._nowSelectThemeNum];
       
         // The report is async; the result is only logged, and a failed score is not retried.
-        Social.ReportScore(score, stageName, success => {
+        Social.ReportScore(score, leaderBoardId, success => {
             if (success)
             {
                 Debug.Log("Update Score Success");

@@ -62,15 +62,15 @@ public class SoundMN : MonoBehaviour {
                     // timeScale 0.
                     float t = Time.timeScale > 0 ? Time.deltaTime : Time.unscaledDeltaTime;
                     _timerForBgm += t;
-                    float cutoffValue = 0;
-                    _bgmMixer.GetFloat("BgmLobby", out cutoffValue);
-                    float cutoffValue2 = 0;
-                    _bgmMixer.GetFloat("BgmPlay", out cutoffValue2);
+                    float lobbyVolume = 0;
+                    _bgmMixer.GetFloat("BgmLobby", out lobbyVolume);
+                    float playVolume = 0;
+                    _bgmMixer.GetFloat("BgmPlay", out playVolume);
                     // Lerps from the mixer's current value each frame, so the fade eases in and
                     // reaches the target once the factor hits 1.
-                    var _vol = Mathf.Lerp(cutoffValue, _lobbyTargetVolume, _timerForBgm * _timerForBgmRate);
+                    var _vol = Mathf.Lerp(lobbyVolume, _lobbyTargetVolume, _timerForBgm * _timerForBgmRate);
                     _bgmMixer.SetFloat("BgmLobby", _vol);
-                    var _vol2 = Mathf.Lerp(cutoffValue2, _playTargetVolume, _timerForBgm * _timerForBgmRate);
+                    var _vol2 = Mathf.Lerp(playVolume, _playTargetVolume, _timerForBgm * _timerForBgmRate);
                     _bgmMixer.SetFloat("BgmPlay", _vol2);
                 }
             }
@@ -83,9 +83,9 @@ public class SoundMN : MonoBehaviour {
                 else{
                     float t = Time.timeScale > 0 ? Time.deltaTime : Time.unscaledDeltaTime;
                     _timerForMaster += t;
-                    float cutoffValue = 0;
-                    _bgmMixer.GetFloat("BgmMaster", out cutoffValue);
-                    var _vol = Mathf.Lerp(cutoffValue, _masterTargetVolume, _timerForMaster * _timerForMasterRate);
+                    float masterVolume = 0;
+                    _bgmMixer.GetFloat("BgmMaster", out masterVolume);
+                    var _vol = Mathf.Lerp(masterVolume, _masterTargetVolume, _timerForMaster * _timerForMasterRate);
                     _bgmMixer.SetFloat("BgmMaster", _vol);
                 }
             }
